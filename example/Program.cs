@@ -1,5 +1,4 @@
-// Does the engine's part: builds the scenes' objects, plays a frame a line of input, prints what a
-// player would see.
+// Does the engine's part: builds the scenes, plays a frame a line of input, prints what a player sees
 using System;
 using System.Globalization;
 using System.Linq;
@@ -28,14 +27,11 @@ public class Game
     static T Make<T>(string name, Transform parent = null) where T : Component, new()
     {
         GameObject g = new GameObject(name);
-        if (parent != null)
-        {
-            g.transform.SetParent(parent);
-        }
+        g.transform.SetParent(parent);
         return g.AddComponent<T>();
     }
 
-    // A prefab is an inactive object; its clones come out active
+    // A prefab is inactive; its clones are active
     static GameObject Prefab(string name)
     {
         GameObject g = new GameObject(name);
@@ -101,12 +97,12 @@ public class Game
         Music = Make<AudioSource>("Postal Wars Music v.A");
         Ending = Make<PostSecretEnding>("Secret Ending");
         Ending.StrikePrefab = Prefab("Strike");
-        // Below the aim, so the turret's ray never meets it
+        // Below the aim
         car = Make<Collider>("Car");
         car.transform.position = new Vector3(0, -2, 0);
     }
 
-    // Held: Space, L, P, Mouse0, Horizontal=V; the engine's part: dt=S, aim=D, trigger, collide
+    // A frame of input, as the README tells
     public string Frame(string line)
     {
         Input.Held.Clear();
@@ -116,29 +112,24 @@ public class Game
         {
             string name = word.Split('=')[0];
             float.TryParse(word.Split('=').Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out float value);
-            if (Enum.TryParse(word, true, out KeyCode key))
+            switch (name)
             {
-                Input.Held.Add(key);
-            }
-            else if (name == "dt")
-            {
-                dt = value;
-            }
-            else if (name == "aim" && Turret)
-            {
-                Turret.Spawnpoint.rotation = Quaternion.Euler(0, value, 0);
-            }
-            else if (name == "trigger" && Ending)
-            {
-                Ending.gameObject.SendMessage("OnTriggerEnter", car);
-            }
-            else if (name == "collide")
-            {
-                Array.ForEach(Object.FindObjectsOfType<Projectile>(), p => p.gameObject.SendMessage("OnCollisionEnter", new Collision()));
-            }
-            else
-            {
-                Input.Axes[name] = value;
+                case "dt": dt = value; break;
+                case "aim": Turret?.Spawnpoint.localEulerAngles = new Vector3(0, value, 0); break;
+                case "trigger": Ending?.gameObject.SendMessage("OnTriggerEnter", car); break;
+                case "collide":
+                    Array.ForEach(Object.FindObjectsOfType<Projectile>(), p => p.gameObject.SendMessage("OnCollisionEnter", new Collision()));
+                    break;
+                default:
+                    if (Enum.TryParse(word, true, out KeyCode key))
+                    {
+                        Input.Held.Add(key);
+                    }
+                    else
+                    {
+                        Input.Axes[name] = value;
+                    }
+                    break;
             }
         }
         Engine.Frame(dt);
@@ -153,9 +144,8 @@ public class Game
             return $"{scene} | {TextOf(Title, 0)} | {TextOf(Title, 1)}";
         }
         Projectile[] flying = Object.FindObjectsOfType<Projectile>();
-        string[] clip = Enumerable.Range(0, 4).Select(i => Turret.ClipPreview.transform.GetChild(i).GetComponent<Image>())
-            .Where(s => s.enabled).Select(s => s.sprite.name).ToArray();
-        return $"{scene} | time {TextOf(Timer, 0)} | clip [{string.Join(" ", clip)}] | letters {Turret.LettersThrowsCount}"
+        var clip = Enumerable.Range(0, 4).Select(i => Turret.ClipPreview.transform.GetChild(i).GetComponent<Image>()).Where(s => s.enabled);
+        return $"{scene} | time {TextOf(Timer, 0)} | clip [{string.Join(" ", clip.Select(s => s.sprite.name))}] | letters {Turret.LettersThrowsCount}"
             + $" packages {Turret.PackagesThrowsCount} | cursor {On(Turret.Cursor.enabled)} | pickup {TextOf(Turret.PickupPreview, 1)}"
             + $" | wheel {Wheel.transform.localEulerAngles.z} | music {On(Music.enabled)} | game over {On(GameObject.Find("Game Over"))}"
             + $" | strike {On(GameObject.Find("Strike"))} | flying {flying.Length}, {flying.Count(p => p.GetComponent<Rigidbody>().useGravity)} falling";

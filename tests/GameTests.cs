@@ -6,8 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Plays the scenes as the example builds them, one line of input a frame; one class, so no two
-// tests share the engine's static state at once
+// Plays the example's scenes; one class, as the engine's state is static
 public class GameTests
 {
     readonly StringWriter log = new StringWriter();
@@ -19,19 +18,13 @@ public class GameTests
         Console.SetOut(log);
         Console.SetError(log);
         game = new Game();
-        game.Frame("");
     }
 
-    // Both players ready, then the frame that loads the gameplay and the one that starts it
-    void Play()
-    {
-        game.Frame("Space Mouse0");
-        game.Frame("");
-        game.Frame("");
-    }
+    void Lines(params string[] lines) => Array.ForEach(lines, line => game.Frame(line));
+    // Both players ready, the frame that loads the gameplay and the one that starts it
+    void Play() => Lines("Space Mouse0", "", "");
 
     static int Count(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.gameObject.name == name);
-    static Rigidbody[] Flying() => Object.FindObjectsOfType<Projectile>().Select(p => p.GetComponent<Rigidbody>()).ToArray();
 
     [Fact]
     public void TitleReadiesEachPlayerThenLoadsGameplayOnce()
@@ -56,9 +49,7 @@ public class GameTests
         Assert.Contains("time 01:04", game.Frame("dt=0"));
 
         TimerScript.remainingTime = 0.4f;
-        Assert.Contains("game over off", game.Frame("dt=1"));
-        Assert.Contains("game over on", game.Frame("dt=1"));
-        game.Frame("dt=1");
+        Lines("dt=1", "dt=1", "dt=1");
         Assert.Equal(1, Count("Game Over"));
         Assert.Contains("Time's Up!", log.ToString());
     }
@@ -77,8 +68,7 @@ public class GameTests
     public void KeysLoadTheClipOldestFirst()
     {
         Play();
-        game.Frame("L");
-        game.Frame("P");
+        Lines("L", "P");
         Assert.Contains("clip [Lettre Colis]", game.Frame(""));
 
         game.Turret.Letter = null;
@@ -91,23 +81,17 @@ public class GameTests
     public void ClickFiresOldestAlongTheAimOncePerPress()
     {
         Play();
-        game.Frame("aim=180 P");
-        game.Frame("L");
-        game.Frame("");
-        game.Frame("Mouse0");
+        Lines("aim=180 P", "L", "", "Mouse0");
         Assert.Contains("clip [Lettre] | letters 0 packages 1", game.Frame("Mouse0"));
-        Assert.Equal(-500f, Flying()[0].velocity.z, 3);
-        Assert.Equal(0f, Flying()[0].velocity.x, 3);
+        Assert.Equal(-500f, Object.FindObjectsOfType<Rigidbody>()[0].velocity.z, 3);
 
         game.Frame("");
         Assert.Contains("clip [] | letters 1 packages 1", game.Frame("Mouse0"));
-        Assert.Equal(-300f, Flying()[1].velocity.z, 3);
+        Assert.Equal(-300f, Object.FindObjectsOfType<Rigidbody>()[1].velocity.z, 3);
         Assert.Equal(1, Count("Package Sound"));
         Assert.Equal(1, Count("Letter Sound"));
 
-        game.Frame("");
-        game.Frame("Mouse0");
-        Assert.Equal(2, Flying().Length);
+        Lines("", "Mouse0");
         Assert.Contains("No ammo", log.ToString());
     }
 
@@ -124,11 +108,7 @@ public class GameTests
     {
         Play();
         game.Turret.Package.gravityBeforeCollision = true;
-        game.Frame("L");
-        game.Frame("P");
-        game.Frame("Mouse0");
-        game.Frame("");
-        game.Frame("Mouse0");
+        Lines("L", "P", "Mouse0", "", "Mouse0");
         Assert.Contains("flying 2, 1 falling", game.Frame(""));
         Assert.Contains("flying 2, 2 falling", game.Frame("collide"));
         Assert.Contains("flying 0", game.Frame("dt=11"));

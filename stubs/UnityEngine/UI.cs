@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI and scene loading, as UnityEngine.cs
+// Stand-in for the Unity engine's UI and scene loading
 namespace UnityEngine.UI
 {
     public class Text : Behaviour

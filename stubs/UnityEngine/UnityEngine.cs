@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine, not the engine: the members that the scripts, tests and example
-// call, and a frame loop. Nothing moves; the driver delivers triggers and collisions by SendMessage.
+// Stand-in for the Unity engine: the members that the game calls, and a frame loop. Nothing moves;
+// the driver delivers triggers and collisions by SendMessage.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,12 +10,11 @@ namespace UnityEngine;
 public class Object
 {
     public string name;
-    internal bool destroyed;
 
-    // False when null or destroyed
-    public static implicit operator bool(Object o) => o is not null && !((o as Component)?.gameObject ?? o).destroyed;
+    // False when null
+    public static implicit operator bool(Object o) => o is not null;
 
-    // Clones a GameObject with copies of its components; given a component, gives the clone's one
+    // Clones the object and its components; given a component, gives the clone's
     public static T Instantiate<T>(T original, Vector3? position = null, Quaternion? rotation = null) where T : Object
     {
         GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
@@ -26,11 +25,7 @@ public class Object
         return clone as T ?? clone.components.OfType<T>().First();
     }
 
-    public static void Destroy(Object o)
-    {
-        o.destroyed = true;
-        GameObject.all.Remove(o as GameObject);
-    }
+    public static void Destroy(Object o) => GameObject.all.Remove(o as GameObject);
 
     public static T[] FindObjectsOfType<T>() => GameObject.all.Where(g => g.active).SelectMany(g => g.components.OfType<T>()).ToArray();
 }
@@ -106,7 +101,7 @@ public class Transform : Component
     public Vector3 forward => new Vector3(MathF.Sin(rotation.eulerAngles.y * MathF.PI / 180), 0, MathF.Cos(rotation.eulerAngles.y * MathF.PI / 180));
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
-    public void SetParent(Transform parent) => parent.children.Add(this);
+    public void SetParent(Transform parent) => parent?.children.Add(this);
 }
 
 public class Rigidbody : Component
@@ -131,7 +126,6 @@ public struct Quaternion
 {
     public Vector3 eulerAngles;
     public static Quaternion identity => default;
-    public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
 }
 
 public struct RaycastHit
@@ -165,7 +159,7 @@ public enum KeyCode { None, Space, L, P, Mouse0 }
 
 public static class Input
 {
-    // What the driver holds this frame: keys, the left button as Mouse0, axes by name
+    // What the driver holds this frame
     public static readonly HashSet<KeyCode> Held = new HashSet<KeyCode>();
     public static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
     static HashSet<KeyCode> before = new HashSet<KeyCode>();
@@ -189,11 +183,11 @@ public static class Engine
 {
     static readonly HashSet<Component> started = new HashSet<Component>();
 
-    // One frame: each enabled behaviour of an active object runs Start once, then Update
+    // Runs Start once, then Update, on each enabled behaviour of an active object
     public static void Frame(float dt)
     {
         Time.deltaTime = dt;
-        foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b && b.enabled))
+        foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled))
         {
             if (started.Add(b))
             {
